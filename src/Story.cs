@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Chapter replay list that reveals chapter titles up to the player's current level.
+/// </summary>
+public class Story : MonoBehaviour {
+
+	[SerializeField]
+	Transform glide;
+
+	[SerializeField]
+	string[] texts;
+
+	[SerializeField]
+	UILabel[] labels;
+
+	int tempNum;
+	int selectNum;
+
+	void OnEnable()
+	{
+		int Num = SingletonMonoBehaviourFast<GameManager>.Instance.getLevel ();
+		if (Num != tempNum) {
+			// Fills only from the last revealed chapter up to the current level; labels and texts
+			// need at least level + 1 entries.
+			for(int i = tempNum; i <= Num; i++)
+			{
+				labels[i].text = texts[i];
+			}
+			tempNum = Num;
+		}
+	}
+
+	public void SelectStory(string number)
+	{
+		selectNum = int.Parse (number);
+		Debug.Log ("SelectStory : " + number);
+		// Chapters beyond the unlocked level are ignored.
+		if (selectNum > tempNum) {
+			return;
+		}
+		SingletonMonoBehaviourFast<GameManager>.Instance.LoadingStartAuto (new GameManager.OnStartFinish (ShowStory));
+	}
+
+	void ShowStory ()
+	{
+		Debug.Log ("Story : ShowStory");
+		SingletonMonoBehaviourFast<GameManager>.Instance.ScenarioMessage ("SelectChapterStart", selectNum);
+	}
+
+}
