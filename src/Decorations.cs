@@ -46,16 +46,15 @@ public class Decorations : MonoBehaviour {
 	}
 
 	public void ChangeDecoActive(){
-		int num = 0;
+		int num = 1;
 		foreach(int deco in SingletonMonoBehaviourFast<GameManager>.Instance.getUseDecos()){
-			// num starts at 0, so the first element would give GetChild(-1). The list is indexed
-			// from 1, with child num-1 for slot num.
+			// The list is indexed from 1, with child num-1 for slot num.
 			if(deco == 0) transform.GetChild(num-1).gameObject.SetActive(true);
 			num++;
 		}
 	}
 	public void ChangeDecoNotActive(){
-		int num = 0;
+		int num = 1;
 		foreach(int deco in SingletonMonoBehaviourFast<GameManager>.Instance.getUseDecos()){
 			// Slots 2, 6 and 9 stay visible even when no deco is chosen in them.
 			if(deco == 0 && num != 2 && num != 6 && num != 9) transform.GetChild(num-1).gameObject.SetActive(false);
