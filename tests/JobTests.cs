@@ -374,14 +374,14 @@ public class JobTests
 
 		enemy.gameObject.SetActive(false);
 		pool.GetInstance(2, 0, 0);
-		Assert.Equal(1, pool.transform.childCount);
+		Assert.Equal(1, pool.transform.Cast<Transform>().Count());
 		Assert.True(enemy.gameObject.activeSelf);
 		Assert.Equal(2, enemy.type);
 		Assert.Equal(40f, enemy.GetComponent<CircleCollider2D>().radius);
 
 		enemy.gameObject.SetActive(false);
 		pool.GetInstance(1, "Boss", 0, 0);
-		Assert.Equal(2, pool.transform.childCount);
+		Assert.Equal(2, pool.transform.Cast<Transform>().Count());
 		Assert.Equal("Boss", pool.transform.GetChild(1).tag);
 	}
 
@@ -391,7 +391,7 @@ public class JobTests
 		EnemyPool pool = Find<EnemyPool>(Scenes.Race());
 		for (int i = 0; i < 25; i++) pool.GetInstance(1, 0, 0);
 		pool.GetInstance(1, "Boss", 0, 0);
-		Assert.Equal(20, pool.transform.childCount);
+		Assert.Equal(20, pool.transform.Cast<Transform>().Count());
 		Assert.Equal(20, pool.GetActiveCount());
 	}
 
