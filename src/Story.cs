@@ -14,16 +14,16 @@ public class Story : MonoBehaviour {
 	[SerializeField]
 	UILabel[] labels;
 
-	int tempNum;
+	int tempNum = -1;
 	int selectNum;
 
 	void OnEnable()
 	{
 		int Num = SingletonMonoBehaviourFast<GameManager>.Instance.getLevel ();
 		if (Num != tempNum) {
-			// Fills only from the last revealed chapter up to the current level; labels and texts
-			// need at least level + 1 entries.
-			for(int i = tempNum; i <= Num; i++)
+			// Fills from the first chapter not yet revealed up to the current level; labels and
+			// texts need at least level + 1 entries.
+			for(int i = tempNum + 1; i <= Num; i++)
 			{
 				labels[i].text = texts[i];
 			}

@@ -255,6 +255,11 @@ public class JobTests
 		Engine.Run(1f, 0.1f);
 		Assert.Equal("SelectChapterStart 1", ScenarioPlayer.messages.Last());
 		Assert.False(Blocked());
+
+		// A new player, at level 0, sees the first chapter's title.
+		GameObject gm = Scenes.NewGameManager();
+		typeof(GameManager).GetField("level", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gm.GetComponent<GameManager>(), 0);
+		Assert.Equal("Chapter 1", Get<UILabel[]>(Find<Story>(Scenes.Home(gm)), "labels")[0].text);
 	}
 
 	[Fact]
