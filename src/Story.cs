@@ -14,20 +14,20 @@ public class Story : MonoBehaviour {
 	[SerializeField]
 	UILabel[] labels;
 
-	int tempNum = -1;
+	int revealedLevel = -1;
 	int selectNum;
 
 	void OnEnable()
 	{
-		int Num = SingletonMonoBehaviourFast<GameManager>.Instance.getLevel ();
-		if (Num != tempNum) {
+		int level = SingletonMonoBehaviourFast<GameManager>.Instance.getLevel ();
+		if (level != revealedLevel) {
 			// Fills from the first chapter not yet revealed up to the current level; labels and
 			// texts need at least level + 1 entries.
-			for(int i = tempNum + 1; i <= Num; i++)
+			for(int i = revealedLevel + 1; i <= level; i++)
 			{
 				labels[i].text = texts[i];
 			}
-			tempNum = Num;
+			revealedLevel = level;
 		}
 	}
 
@@ -36,7 +36,7 @@ public class Story : MonoBehaviour {
 		selectNum = int.Parse (number);
 		Debug.Log ("SelectStory : " + number);
 		// Chapters beyond the unlocked level are ignored.
-		if (selectNum > tempNum) {
+		if (selectNum > revealedLevel) {
 			return;
 		}
 		SingletonMonoBehaviourFast<GameManager>.Instance.LoadingStartAuto (new GameManager.OnStartFinish (ShowStory));
