@@ -224,7 +224,7 @@ public class MakeOver : MonoBehaviour {
 		// leaves number unchanged.
 		if(SingletonMonoBehaviourFast<GameManager>.Instance.getMyDecoAnlock(type,dNum))
 		{
-			UnityEngine.Debug.Log("ANLOCK : "+dNum);
+			Debug.Log("ANLOCK : "+dNum);
 			number = dNum;
 			selectMark.position = tr.position;
 			ShowSelectView();
@@ -239,7 +239,7 @@ public class MakeOver : MonoBehaviour {
 
 		}else
 		{
-			UnityEngine.Debug.Log("LOCK : "+dNum);
+			Debug.Log("LOCK : "+dNum);
 			buyNumber = dNum;
 			ShowBuyView();
 		}
@@ -309,7 +309,7 @@ public class MakeOver : MonoBehaviour {
 	/// </summary>
 	public void BuyChange()
 	{
-		UnityEngine.Debug.Log ("BuyChange : "+buyNumber);
+		Debug.Log ("BuyChange : "+buyNumber);
 		number = buyNumber;
 		SelectClose ();
 	}
