@@ -123,9 +123,8 @@ public class Quest : MonoBehaviour {
 			questLabel [number].text = string.Format (questText [number], SingletonMonoBehaviourFast<GameManager>.Instance.questCount [number] [level]);
 			feeLabel [number].text = string.Format ("+{0}", rewardCount [number] [level]);
 
-			int type= rewardType[number];
 			// Reward type 3 means the icon varies by level, chosen through irregular.
-			if(type == 3)
+			if(rewardType[number] == 3)
 			{
 				switch(irregular[level])
 				{
