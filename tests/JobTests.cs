@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, then the branches they rest on. Each loads the scenes of
+// One test a job of the game, then the branches they rest on. Each loads the scenes of
 // example/ and drives them as the host does: taps call the wired method, triggers send their
 // message, frames pass through Engine.Step. The engine stand-in is one per process, so the tests
 // run one at a time.
